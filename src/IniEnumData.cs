@@ -1,0 +1,91 @@
+using System.IO;
+using UnityEngine;
+using System;
+using System.Reflection;
+
+
+/// <summary>
+/// Lua-visible lookup object whose name to match is held in m_cfgName.
+/// </summary>
+public class IniEnumData
+{
+    public string m_cfgName;
+    public bool Load()
+    {
+        // The path points at a .cs script under Application.dataPath, not at a built asset.
+        string path = Application.dataPath + "/Scripts/Init/IniEnumData.cs";
+        string strLine = "";
+        // GB2312 is only the fallback. The true flag lets a byte order mark in the file override
+        // it.
+        StreamReader sr = new StreamReader(path, System.Text.Encoding.GetEncoding("GB2312"), true);
+        while ((strLine = sr.ReadLine()) != null)
+        {
+           
+            // Scanning stops at the first line containing "new", before that line is checked for
+            // the name.
+            if (strLine.Contains("new"))
+            {
+                break;
+            }
+            if(strLine.Contains(m_cfgName))
+            {
+                // Keeps the text before '=' and strips spaces and tabs, e.g. "\tFoo = 3," becomes
+                // "Foo".
+                strLine = strLine.Split('=')[0];
+                strLine = strLine.Replace(" ", "");
+                strLine = strLine.Replace("\t", "");
+            }
+        }
+        sr.Close();
+        return true;
+
+    }
+    //为表类赋值
+    public bool LoadFromLua(TextAsset txt)
+    {
+        m_cfgName = "abc";
+        if(!Load())
+        {
+            return false;
+        }
+        return true;
+    }
+
+    //销毁一个类
+    public void Destroy()
+    {
+        Type t = GetType();
+        // Only public instance fields are listed, and they are only logged; no field is reset.
+        FieldInfo[] fieldInfo = t.GetFields(BindingFlags.Instance | BindingFlags.Public);
+        foreach(FieldInfo fi in fieldInfo)
+        {
+            Debug.Log(fi.Name);
+        }
+    }
+
+    public string GetValue(string id, string condition, string ret)
+    {
+        int IdIndex, conIndex, retIndex;
+        if(!GetIndex(out IdIndex, out conIndex, out retIndex, id, condition, ret))
+        {
+            return "invalid";
+        }
+
+        return "invalid";
+    }
+
+    //获取每列的Index
+    private bool GetIndex(out int id, out int condition, out int ret, string ids, string cons, string rets)
+    {
+        // A column index below zero means the column was not found.
+        id = -1; condition = -1; ret = -1;
+
+        if(id < 0 || condition < 0 || ret < 0)
+        {
+            Debug.LogError("Id :" + id + "Condition :" + condition + "Ret :" + ret + "GetIndex Fail!");
+            return false;
+        }
+        return true;
+
+    }
+}
