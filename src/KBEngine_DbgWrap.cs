@@ -70,7 +70,7 @@ public class KBEngine_DbgWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			ToLua.ToVarObject(L, 1);
+			KBEngine.Dbg.INFO_MSG(ToLua.ToVarObject(L, 1));
 			return 0;
 		}
 		catch (Exception e)
@@ -85,7 +85,7 @@ public class KBEngine_DbgWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			ToLua.ToVarObject(L, 1);
+			KBEngine.Dbg.DEBUG_MSG(ToLua.ToVarObject(L, 1));
 			return 0;
 		}
 		catch (Exception e)
@@ -100,7 +100,7 @@ public class KBEngine_DbgWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			ToLua.ToVarObject(L, 1);
+			KBEngine.Dbg.WARNING_MSG(ToLua.ToVarObject(L, 1));
 			return 0;
 		}
 		catch (Exception e)
@@ -115,7 +115,7 @@ public class KBEngine_DbgWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			ToLua.ToVarObject(L, 1);
+			KBEngine.Dbg.ERROR_MSG(ToLua.ToVarObject(L, 1));
 			return 0;
 		}
 		catch (Exception e)

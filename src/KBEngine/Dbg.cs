@@ -2,6 +2,18 @@ namespace KBEngine
 {
 using UnityEngine; 
  	
+/// <summary>
+/// Debug levels in rising order; a message passes where debugLevel is above its threshold.
+/// </summary>
+public enum DEBUGLEVEL
+{
+	SKIP,
+	INFO,
+	DEBUG,
+	WARNING,
+	ENGINE
+}
+
 /*
 	KBEngine插件debug类
 */
