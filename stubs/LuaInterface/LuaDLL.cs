@@ -44,7 +44,6 @@ namespace LuaInterface
 		[DllImport(LIB)] public static extern IntPtr lua_touserdata(IntPtr L, int idx);
 		[DllImport(LIB)] public static extern ulong lua_rawlen(IntPtr L, int idx);
 		[DllImport(LIB)] public static extern void lua_pushnil(IntPtr L);
-		[DllImport(LIB)] public static extern void lua_pushnumber(IntPtr L, double n);
 		[DllImport(LIB, EntryPoint = "lua_pushboolean")] static extern void pushboolean(IntPtr L, int b);
 		[DllImport(LIB)] static extern IntPtr lua_pushlstring(IntPtr L, byte[] s, UIntPtr len);
 		[DllImport(LIB)] public static extern void lua_pushcclosure(IntPtr L, IntPtr fn, int n);
