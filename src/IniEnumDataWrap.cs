@@ -51,8 +51,8 @@ public class IniEnumDataWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			// Load opens a file, so a missing file or unknown encoding reaches Lua as an error
-			// through the catch below.
+			// Load opens a file, so an unreadable file or unknown encoding reaches Lua as an error
+			// through the catch below; a missing file answers false.
 			IniEnumData obj = (IniEnumData)ToLua.CheckObject<IniEnumData>(L, 1);
 			bool result = obj.Load();
 			LuaDLL.lua_pushboolean(L, result);

@@ -21,7 +21,7 @@ public class LocalizatioLanguage:MonoBehaviour
     {
         KeyString = str;
         LocalizatioLanguage local = GetComponent<LocalizatioLanguage>();
-        if (local)
+        if (local && local != this)
             Destroy(local);
     }
 }

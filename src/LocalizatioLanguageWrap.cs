@@ -14,7 +14,7 @@ public class LocalizatioLanguageWrap
 		L.RegFunction("__eq", op_Equality);
 		L.RegFunction("__tostring", ToLua.op_ToString);
 		// Writing KeyString from Lua only sets the field. Unlike SetKey, it never looks up or
-		// destroys a component.
+		// destroys another LocalizatioLanguage on the object.
 		L.RegVar("KeyString", get_KeyString, set_KeyString);
 		L.EndClass();
 	}

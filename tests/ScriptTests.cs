@@ -16,17 +16,16 @@ public class ScriptTests
     }
 
     [Fact]
-    public void Localizing_PutsTheTablesTextOnTheLabel_AndSetKeyTakesTheComponentOff()
+    public void Localizing_PutsTheTablesTextOnTheLabel_AndSetKeyKeepsTheComponent()
     {
         using Scene scene = new Scene();
         scene.lua.DoString("language.KeyString = 'welcome' language:OnLocalize()");
         Assert.Equal("欢迎来到游戏", scene.label.text);
         scene.lua.DoString("language.KeyString = 'no_such_key' language:OnLocalize()");
         Assert.Equal("no_such_key", scene.label.text);
-        scene.lua.DoString("language:SetKey('buy')");
-        Assert.Equal("buy", scene.language.KeyString);
-        Assert.False(scene.language);
-        Assert.Null(scene.label.GetComponent<LocalizatioLanguage>());
+        scene.lua.DoString("language:SetKey('buy') language:OnLocalize()");
+        Assert.Equal("购买", scene.label.text);
+        Assert.Same(scene.language, scene.label.GetComponent<LocalizatioLanguage>());
     }
 
     [Fact]
@@ -75,8 +74,7 @@ public class ScriptTests
         using Scene scene = new Scene();
         string assets = Directory.CreateTempSubdirectory().FullName;
         Application.dataPath = assets;
-        scene.lua.DoString("data = IniEnumData.New() local ok, err = pcall(data.LoadFromLua, data, nil)"
-            + " assert(not ok and err:find('IniEnumData.cs'), err)");
+        scene.lua.DoString("data = IniEnumData.New() assert(data:LoadFromLua(nil) == false)");
         Directory.CreateDirectory(assets + "/Scripts/Init");
         File.WriteAllText(assets + "/Scripts/Init/IniEnumData.cs", "\tabc = 1,\n\tlast = 2,\n");
         scene.lua.DoString("assert(data:LoadFromLua(nil) == true) assert(data.m_cfgName == 'abc')"

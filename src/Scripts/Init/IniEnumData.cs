@@ -12,8 +12,13 @@ public class IniEnumData
     public string m_cfgName;
     public bool Load()
     {
-        // The path points at a .cs script under Application.dataPath, not at a built asset.
+        // The path points at a .cs script under Application.dataPath, not at a built asset: a built
+        // player has no such file, and Load answers false.
         string path = Application.dataPath + "/Scripts/Init/IniEnumData.cs";
+        if (!File.Exists(path))
+        {
+            return false;
+        }
         string strLine = "";
         // GB2312 is only the fallback. The true flag lets a byte order mark in the file override
         // it.
