@@ -32,20 +32,20 @@ public class IPACallBack : MonoBehaviour {
     /// Every result callback hides the overlay, whether it reports success or failure, so none of
     /// them leaves input blocked.
     /// </summary>
-    public void onInitialized(bool bSuccess) { Toubi(false);  }
-    public void onSuccess(Product p) { Toubi(false); }
-    public void onFailure(Product p, string msg) { Toubi(false); }
-    public void onCanceled(Product p) { Toubi(false); }
-    public void onProductRequestSuccess(Product[] products) { Toubi(false); }
-    public void onProductRequestFailure(String msg) { Toubi(false); }
-    public void onRestoreComplete(bool ok, string msg) { Toubi(false); }
+    public void onInitialized(bool bSuccess) { SetLoadingActive(false);  }
+    public void onSuccess(Product p) { SetLoadingActive(false); }
+    public void onFailure(Product p, string msg) { SetLoadingActive(false); }
+    public void onCanceled(Product p) { SetLoadingActive(false); }
+    public void onProductRequestSuccess(Product[] products) { SetLoadingActive(false); }
+    public void onProductRequestFailure(String msg) { SetLoadingActive(false); }
+    public void onRestoreComplete(bool ok, string msg) { SetLoadingActive(false); }
     public void purchase(String product, Action action)
     {
          
         IPACallBack.instance.mainIAP.purchase(product, "");
         // The overlay is shown only after the IAP call returns. If that call throws, the overlay
         // stays hidden.
-        Toubi(true);
+        SetLoadingActive(true);
         buysSuccssAction = action;
 
     }
@@ -60,7 +60,7 @@ public class IPACallBack : MonoBehaviour {
         else {
             Debug.Log("恢复购买  mainIAP == null");
         }
-        Toubi(true);
+        SetLoadingActive(true);
         if (loadingNode!=null)
           Debug.Log("捕获到了执行函数");
         else
@@ -73,7 +73,7 @@ public class IPACallBack : MonoBehaviour {
     /// <summary>
     /// A null loadingNode is allowed, so callbacks that arrive before SetloadingNode do nothing.
     /// </summary>
-    void Toubi(bool is_active)
+    void SetLoadingActive(bool is_active)
     {
         if (loadingNode != null)
             loadingNode.SetActive(is_active);
