@@ -70,8 +70,8 @@ public class IniEnumData
 
     public string GetValue(string id, string condition, string ret)
     {
-        int IdIndex, conIndex, retIndex;
-        if(!GetIndex(out IdIndex, out conIndex, out retIndex, id, condition, ret))
+        int idIndex, conIndex, retIndex;
+        if(!GetIndex(out idIndex, out conIndex, out retIndex, id, condition, ret))
         {
             return "invalid";
         }
@@ -80,14 +80,14 @@ public class IniEnumData
     }
 
     //获取每列的Index
-    private bool GetIndex(out int id, out int condition, out int ret, string ids, string cons, string rets)
+    private bool GetIndex(out int idIndex, out int conIndex, out int retIndex, string id, string condition, string ret)
     {
         // A column index below zero means the column was not found.
-        id = -1; condition = -1; ret = -1;
+        idIndex = -1; conIndex = -1; retIndex = -1;
 
-        if(id < 0 || condition < 0 || ret < 0)
+        if(idIndex < 0 || conIndex < 0 || retIndex < 0)
         {
-            Debug.LogError("Id :" + id + "Condition :" + condition + "Ret :" + ret + "GetIndex Fail!");
+            Debug.LogError("Id :" + idIndex + "Condition :" + conIndex + "Ret :" + retIndex + "GetIndex Fail!");
             return false;
         }
         return true;
